@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[RequireComponent(typeof(BoxCollider2D))]
+public class ButtonHitGame : MonoBehaviour {
+    public Signal  PressEvent;
+
+    void OnMouseUpAsButton()
+    {
+        PressEvent.Invoke();
+    }
+}

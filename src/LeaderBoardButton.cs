@@ -1,0 +1,64 @@
+using UnityEngine;
+
+using System.Collections.Generic;
+
+using Utility;
+
+public class LeaderBoardButton : MonoBehaviour {
+
+	static Dictionary<string, int> jv;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+
+
+	void OnMouseDown(){
+		switch(gameObject.name){
+		case "btn_day":
+			LeaderBoard.instance.Show(0);
+			break;
+		case "btn_week":
+			LeaderBoard.instance.Show(1);
+			break;
+		case "btn_all":
+			LeaderBoard.instance.Show(2);
+			break;
+		case "btn_sendiri":
+			int id = 0;
+			LeaderBoard.instance.ResetShow(id);
+			break;
+		case "btn_bung":
+			id = 1;
+			LeaderBoard.instance.ResetShow(id);
+			break;
+		case "btn_combo":
+			id = 2;
+			LeaderBoard.instance.ResetShow(id);
+			break;
+		case "btn_timer":
+			id = 3;
+			LeaderBoard.instance.ResetShow(id);
+			break;
+		case "btn_sudden":
+			id = 4;
+			LeaderBoard.instance.ResetShow(id);
+			break;
+		case "btn_back":
+			GamePlayManager.LoadScene("Menu");
+			break;
+		case "btn_friend":
+			break;
+		case "btn_sendFB":
+			break;
+		}
+	}
+
+}
