@@ -69,11 +69,11 @@ public class ButtonManager : MonoBehaviour {
             {
                 if (GameStateManager.IsWin == false)
                 {
-					message = "aku dikalahkan " + Util.GetOpponentName(OnlineManager.MatchData) + " di kata ke" + score + "  #sambungkata  cc:@wordpal_game ";
+					message = "aku dikalahkan " + GooglePlaySample.Util.GetOpponentName(OnlineManager.MatchData) + " di kata ke" + score + "  #sambungkata  cc:@wordpal_game ";
                 }
                 else
                 {
-					message = "aku berhasil mengalahkan " + Util.GetOpponentName(OnlineManager.MatchData) + " di kata ke" + score + "  #sambungkata  cc:@wordpal_game ";
+					message = "aku berhasil mengalahkan " + GooglePlaySample.Util.GetOpponentName(OnlineManager.MatchData) + " di kata ke" + score + "  #sambungkata  cc:@wordpal_game ";
                 }
             }
             else

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using Assets.Scritps.Quavilio.Achievement;
 
 /// <summary>
 /// Holds dictionary data, scores, items, settings and the achievement list for the whole game. Most
@@ -656,8 +657,8 @@ public class GameStateManager : MonoBehaviour
 	#endregion
 
 	
-	private static List<IAchievementCreacle> listAchievement;
-	public static List<IAchievementCreacle> ListAchievement{
+	private static List<IAchievementQuavilio> listAchievement;
+	public static List<IAchievementQuavilio> ListAchievement{
 		get{
 			if(listAchievement == null){
 				SetAchievement();			
@@ -673,7 +674,7 @@ public class GameStateManager : MonoBehaviour
 		if(listAchievement != null){
 			return;
 		}
-		listAchievement = new List<IAchievementCreacle>();
+		listAchievement = new List<IAchievementQuavilio>();
 		
 		// The constructor arguments are passed through to each achievement type as they stand. The
 		// description strings are shown to the player in Indonesian.
@@ -710,7 +711,7 @@ public class GameStateManager : MonoBehaviour
 		
 		
 		// Runs after the whole list is built, so every entry exists when any Check runs.
-		foreach(IAchievementCreacle each in listAchievement){
+		foreach(IAchievementQuavilio each in listAchievement){
 			each.Check();
 			each.InitData();
 		}

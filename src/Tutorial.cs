@@ -83,7 +83,7 @@ public class Tutorial : MonoBehaviour {
 	[Signal]
 	void Back()
 	{
-        if (GameStateManager.NextTutorialScene == GameStateManager.ModeNextScene.Main)
+        if (GameStateManager.NextTutorialScene == GameStateManager.ModeNextScene.Menu)
         {
             GamePlayManager.LoadScene("Menu");
         }
