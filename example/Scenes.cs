@@ -45,5 +45,9 @@ public static partial class Scenes
         Manager(GamePlayManager.GameStatus.Intro);
         B.Obj("MainMenu").AddComponent<MainMenu>();
         B.Text("title", null, "Sambung Kata", 0, 3);
+        MenuOnline();
     }
+
+    /// <summary>The games-service part of the Menu (sign-in, invitation and match popups).</summary>
+    static partial void MenuOnline();
 }
