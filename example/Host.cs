@@ -1,5 +1,5 @@
 // The host's part: starts the splash scene and carries out the commands (scene, type, key, tap,
-// swipe, back, wait, answer, show) by feeding the engine stand-in's input and frames.
+// swipe, back, wait, answer, show, prompt, invite) by feeding the engine stand-in's input and frames.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,6 +36,8 @@ public static class Host
                 break;
             case "key":
                 if (TouchScreenKeyboard.Current != null && rest == "ok") { TouchScreenKeyboard.Current.Close(); Engine.Frame(); }
+                else if (TouchScreenKeyboard.Current != null && (rest == "clear" || rest == "back"))
+                { var t = TouchScreenKeyboard.Current.text; TouchScreenKeyboard.Current.text = rest == "clear" || t == "" ? "" : t.Substring(0, t.Length - 1); Engine.Frame(); }
                 else PressKey(rest);
                 break;
             case "tap": Tap(rest); break;
@@ -48,6 +50,10 @@ public static class Host
                 Reign.MessageBoxManager.Answer((Reign.MessageBoxResult)Enum.Parse(typeof(Reign.MessageBoxResult), rest, true));
                 Engine.Frame(); break;
             case "show": return Show();
+            case "invite": GooglePlayGames.TurnBasedStandIn.Invite(rest); Engine.Frame(); break;
+            case "prompt": // the answer to the phone's name prompt: a name, or cancel
+                if (!AndroidJavaClass.AnswerPrompt(rest == "cancel" ? null : rest)) return "no prompt open\n";
+                Engine.Frame(); break;
             default: return "unknown command: " + words[0] + "\n";
         }
         return "";
@@ -59,7 +65,8 @@ public static class Host
         var extra = new List<string>();
         foreach (var w in words.Skip(1))
         {
-            if (Enum.TryParse<ModeGame>(w, out var mode)) GameStateManager.GetModeGame = mode;
+            if (int.TryParse(w, out _)) extra.Add(w); // a number is a level or a size, not a mode
+            else if (Enum.TryParse<ModeGame>(w, out var mode)) GameStateManager.GetModeGame = mode;
             else if (Enum.TryParse<ExtensionMode>(w, out var ext)) GameStateManager.GetExtensionMode = ext;
             else extra.Add(w);
         }
@@ -84,6 +91,8 @@ public static class Host
     {
         var go = GameObject.Find(name);
         if (go == null) { Console.Error.WriteLine("no object " + name); return; }
+        // a touch-driven object (KeyboardInputHit) gets a touch at its place
+        if (go.GetComponent<KeyboardInputHit>() != null) { Engine.Tap(Camera.main.WorldToScreenPoint(go.transform.position)); Flush(); return; }
         go.SendMessage("OnMouseDown");
         go.SendMessage("OnMouseUp");
         go.SendMessage("OnMouseUpAsButton");
@@ -104,7 +113,8 @@ public static class Host
             if (input != null && input.text != "") sb.Append(go.name + ": " + input.text + "\n");
             var sr = go.GetComponent<SpriteRenderer>();
             if (sr != null && sr.sprite != null)
-                sb.Append(go.name + ": [sprite " + sr.sprite.name + "] at (" + go.transform.position.x.ToString("0.##") + ", " + go.transform.position.y.ToString("0.##") + ")\n");
+                sb.Append(go.name + ": [sprite " + sr.sprite.name + "] at (" + go.transform.position.x.ToString("0.##") + ", " + go.transform.position.y.ToString("0.##") + ")"
+                    + (go.transform.localScale.x != go.transform.localScale.y ? " width " + go.transform.localScale.x.ToString("0.##") : "") + "\n"); // a bar
         }
         return sb.ToString();
     }

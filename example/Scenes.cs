@@ -42,9 +42,18 @@ public static partial class Scenes
 
     static void Scene_Menu()
     {
-        Manager(GamePlayManager.GameStatus.Intro);
+        var gpm = Manager(GamePlayManager.GameStatus.Intro);
         B.Obj("MainMenu").AddComponent<MainMenu>();
         B.Text("title", null, "Sambung Kata", 0, 3);
+        // The player's name: a tap opens the phone keyboard and the field rises to toPos above it.
+        var field = B.Obj("textField", null, 0, -1);
+        field.AddComponent<BoxCollider2D>().size = new Vector2(3, 1);
+        B.Text("text", field);
+        field.AddComponent<AnimateManager>().animasiControls.Add(new AnimasiControl { duration = 0.3f });
+        field.AddComponent<GuiTextField>().toPos = new Vector2(0, 1);
+        // The phone's own name prompt, as the name button of the menu opens it.
+        B.Button("nameButton", null, 0, -2.5f, gpm, "CallInputName").AddComponent<TextMesh>().text = "NAMA";
+        B.Obj("NotificationTest").AddComponent<NotificationTest>();
         MenuOnline();
     }
 

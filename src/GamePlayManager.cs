@@ -282,9 +282,15 @@ public class GamePlayManager : MonoBehaviour
     {
         CancelInvoke("GameOver");
     }
+    void GameOver() { LoadScene("GameOver"); }
 
     void Update()
     {
+        if (instance.gameStatus == GameStatus.Intro && Input.GetKeyUp(KeyCode.Escape) && !isOnRating && EncryptedPlayerPrefs.GetInt("okelah") == 0)
+        {
+            isOnRating = true;
+            MessageBoxManager.Show("Rate this game", "Enjoying the game? Rate it now! No will close the game.", MessageBoxTypes.YesNo, mbcallback);
+        }
         // Update does nothing on the intro screen, so the interstitial and back handling start
         // only after it.
         if (instance.gameStatus == GameStatus.Intro)

@@ -279,7 +279,7 @@ public class GameSambungKata : MonoBehaviour
 		}
 		
 		scoreTm.text = getTrueScore().ToString();
-		recordTm.text = highscore.ToString();
+		recordTm.text = (highscore - hush).ToString();
 		tmLeft.text = allText;
         tmCurrent.text = currentWord;
 
@@ -732,6 +732,13 @@ public class GameSambungKata : MonoBehaviour
 			turnGame = Turn.PauseTurn;
 		}
 	}
+
+    protected void SetGameOverSuddenDeath()
+    {
+        currentTimer = 0;
+        turnGame = Turn.PauseTurn;
+        Invoke("SetGameOver", 0.4f);
+    }
 	
 	void SetEnemyMove()
 	{
@@ -1733,7 +1740,7 @@ public class GameSambungKata : MonoBehaviour
 
 		string[] idWord = (dataWordMatch2[5]).Split('-');
 		answerList = new List<string>();
-		for(int i = 0; i < idWordList.Count - 1; i++)
+		for(int i = 0; i < idWord.Length - 1; i++)
 		{
 			int n = int.Parse(idWord[i]); 
 			idWordList.Add(n);
@@ -1820,7 +1827,7 @@ public class GameSambungKata : MonoBehaviour
 
 		string[] idWord         = (dataWordMatch2[5]).Split('-');
 		answerList              = new List<string>();
-		for(int i = 0; i < idWordList.Count - 1; i++)
+		for(int i = 0; i < idWord.Length - 1; i++)
 		{
 			int n = int.Parse(idWord[i]); 
 			idWordList.Add(n);

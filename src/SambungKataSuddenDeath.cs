@@ -65,11 +65,4 @@ public class SambungKataSuddenDeath : GameSambungKata {
             Invoke("SetGameOverSuddenDeath", 0.1f);
         }
     }
-
-    void SetGameOverSuddenDeath()
-    {
-        currentTimer = 0;
-        turnGame = Turn.PauseTurn;
-        Invoke("SetGameOver", 0.4f);
-    }
 }

@@ -41,6 +41,7 @@ public class SoundManager : MonoBehaviour
             return;
         audio.Stop();
         audio.clip = new AudioClip { name = clip };
+        audio.loop = true;
         audio.Play();
     }
 }

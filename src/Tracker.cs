@@ -54,7 +54,7 @@ namespace Assets.Scritps.Quavilio.Achievement
             foreach (var line in PlayerPrefs.GetString(Prefix + "AllWords").Split('\n'))
             {
                 var f = line.Split(new[] { '\t' }, 3);
-                if (f.Length == 3) t.AllWords.Add(new Word(f[0], f[1], f[2]));
+                if (f.Length == 3) t.AllWords.Add(new Word(Unescape(f[0]), Unescape(f[1]), Unescape(f[2])));
             }
             return t;
         }
@@ -64,8 +64,20 @@ namespace Assets.Scritps.Quavilio.Achievement
         {
             foreach (var c in counters) PlayerPrefs.SetInt(Prefix + c.Key, c.Value);
             var lines = new List<string>();
-            foreach (var w in AllWords) lines.Add(w.baseWord + "\t" + w.lastPiece + "\t" + w.meaning);
+            foreach (var w in AllWords) lines.Add(Escape(w.baseWord) + "\t" + Escape(w.lastPiece) + "\t" + Escape(w.meaning));
             PlayerPrefs.SetString(Prefix + "AllWords", string.Join("\n", lines.ToArray()));
+        }
+
+        /// <summary>A line break or backslash in a field is kept as \n or \\, so it can't split the line.</summary>
+        static string Escape(string s) { return (s ?? "").Replace("\\", "\\\\").Replace("\n", "\\n"); }
+
+        static string Unescape(string s)
+        {
+            var sb = new System.Text.StringBuilder();
+            for (int i = 0; i < s.Length; i++)
+                if (s[i] == '\\' && i + 1 < s.Length) sb.Append(s[++i] == 'n' ? '\n' : s[i]);
+                else sb.Append(s[i]);
+            return sb.ToString();
         }
     }
 }

@@ -11,12 +11,16 @@ using Xunit;
 
 public static class GameRun
 {
+    /// <summary>A port of this machine with no server: where the score requests go unless a test serves them.</summary>
+    public const string NoServer = "http://127.0.0.1:9";
+
     /// <summary>Starts the host as a new user would: empty prefs, the splash scene.</summary>
     public static void Start(int seed = 1, string prefs = null)
     {
         var dir = Path.Combine(Path.GetTempPath(), "sk-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         PlayerPrefs.FilePath = prefs ?? Path.Combine(dir, "prefs.txt");
+        if (WWW.Proxy == null || !WWW.Proxy.StartsWith("http://127.0.0.1:")) WWW.Proxy = NoServer;
         Restart(seed);
     }
 

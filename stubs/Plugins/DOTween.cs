@@ -71,12 +71,13 @@ namespace DG.Tweening
     {
         static readonly List<Tween> tweens = new List<Tween>();
         static float lastTime;
+        static bool started; // false again after a restart of the program (tests reset statics)
 
         internal static Tweener Add(object target, float duration, Func<Action<float>> begin)
         {
             // Engine.Reset clears the frame hooks and starts time over: tweens of the old run go.
-            if (Time.time < lastTime) tweens.Clear();
-            lastTime = Time.time;
+            if (Time.time < lastTime || !started) tweens.Clear();
+            lastTime = Time.time; started = true;
             Engine.FrameHooks -= Update;
             Engine.FrameHooks += Update;
             var t = new Tweener { target = target, duration = duration, begin = begin };

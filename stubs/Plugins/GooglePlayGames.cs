@@ -3,8 +3,9 @@
 // running copies of the game through the folder that GPG_MATCH_DIR names (default ./matches), one
 // text file per match. Each frame hook (every ~0.5 s) reads the folder and calls the registered
 // delegates when an invitation for this player appears or a match comes to this player (its turn,
-// or ended by the other side). Only the members the game's scripts call, plus TakeTurn/Finish for
-// OnlineManager and Invite for the host (the match-making screen is not in the source).
+// or ended by the other side); while no live object holds the delegate, the delivery waits. Only
+// the members the game's scripts call, plus TakeTurn/Finish for OnlineManager and Invite for the
+// host (the match-making screen is not in the source).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -106,7 +107,7 @@ namespace GooglePlayGames
             public void Authenticate(Action<bool> callback)
             {
                 authenticated = true;
-                image = new Texture2D(96, 96);
+                image = new Texture2D(96, 96) { name = "avatar" };
                 Engine.Say("games", "signed in as " + userName);
                 callback(true);
             }
@@ -157,19 +158,22 @@ namespace GooglePlayGames
                 if (seen.TryGetValue(key, out int old) && old == v) continue;
                 if (m["invited"] == Player && m["status"] == "Active")
                 {
-                    if (invitationDelegate == null) continue;
+                    if (Gone(invitationDelegate)) continue;
                     seen[key] = v;
                     invitationDelegate(new Invitation { InvitationId = m["id"], Inviter = Who(m["inviter"]) }, false);
                 }
                 else if (m["invited"] == "" && m["turn"] == Player && m["status"] != "Cancelled")
                 {
-                    if (matchDelegate == null) continue;
+                    if (Gone(matchDelegate)) continue;
                     seen[key] = v;
                     matchDelegate(Snapshot(m), false);
                 }
                 else seen[key] = v;
             }
         }
+
+        /// <summary>No delegate, or its object was destroyed with its scene: the delivery waits.</summary>
+        static bool Gone(Delegate d) { return d == null || (d.Target is UnityEngine.Object o && o == null); }
 
         static Participant Who(string name) { return new Participant { ParticipantId = name, DisplayName = name }; }
 

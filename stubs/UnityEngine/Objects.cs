@@ -172,6 +172,13 @@ namespace UnityEngine
                     mb.Call(method, value == null ? new object[0] : new[] { value });
         }
 
+        /// <summary>Takes this tree out of the scene, as a prefab asset that Instantiate copies into it.</summary>
+        public void AsPrefab()
+        {
+            Engine.objects.Remove(this);
+            foreach (var child in transform.children) child.gameObject.AsPrefab();
+        }
+
         internal void MarkDestroyed()
         {
             if (destroyed) return;

@@ -55,7 +55,7 @@ namespace UnityEngine
                     foreach (var line in File.ReadAllLines(FilePath))
                     {
                         int i = line.IndexOf('\t');
-                        if (i > 0) data[line.Substring(0, i)] = line.Substring(i + 1).Replace("\\n", "\n").Replace("\\\\", "\\");
+                        if (i > 0) data[line.Substring(0, i)] = System.Text.RegularExpressions.Regex.Replace(line.Substring(i + 1), @"\\(.)", m => m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value == "r" ? "\r" : m.Groups[1].Value);
                     }
                 return data;
             }
@@ -73,7 +73,7 @@ namespace UnityEngine
         static void Set(string key, string value) { Data[key] = value; Save(); }
         public static void Save()
         {
-            File.WriteAllLines(FilePath, Data.Select(p => p.Key + "\t" + p.Value.Replace("\\", "\\\\").Replace("\n", "\\n")));
+            File.WriteAllLines(FilePath, Data.Select(p => p.Key + "\t" + p.Value.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\r", "\\r")));
         }
     }
 
@@ -212,13 +212,17 @@ namespace UnityEngine
         public void Close() { done = true; current = null; Engine.Say("keyboard", "closed: " + text); }
     }
 
-    /// <summary>An HTTP request run in the background; http_proxy points it at a local server.</summary>
+    /// <summary>An HTTP request run in the background; http_proxy (or Proxy) points it at a local
+    /// server. The host's frames run faster than real time, so isDone waits for the reply.</summary>
     public class WWW : IDisposable
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
+        /// <summary>The proxy of every request, e.g. http://127.0.0.1:8088; read from http_proxy, tests set it.</summary>
+        public static string Proxy = Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY");
+        static HttpClient client;
+        static string clientProxy;
         readonly Task task;
         public string text, error;
-        public bool isDone { get { return task.IsCompleted; } }
+        public bool isDone { get { task.Wait(); return true; } }
         public string data { get { return text; } }
 
         public WWW(string url) : this(url, null, null) { }
@@ -228,13 +232,22 @@ namespace UnityEngine
             if (postData != null) req.Content = new ByteArrayContent(postData);
             if (headers != null)
                 foreach (DictionaryEntry h in headers)
-                    if (!req.Headers.TryAddWithoutValidation((string)h.Key, (string)h.Value) && req.Content != null)
+                    if ((string)h.Key == "Content-Length") continue; // HttpClient counts the bytes itself
+                    else if (!req.Headers.TryAddWithoutValidation((string)h.Key, (string)h.Value) && req.Content != null)
                         req.Content.Headers.TryAddWithoutValidation((string)h.Key, (string)h.Value);
+            if (client == null || clientProxy != Proxy)
+            {
+                clientProxy = Proxy;
+                var handler = new HttpClientHandler();
+                if (!string.IsNullOrEmpty(Proxy)) handler.Proxy = new System.Net.WebProxy(Proxy);
+                client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(5) };
+            }
+            var http = client;
             task = Task.Run(async () =>
             {
                 try
                 {
-                    var res = await client.SendAsync(req);
+                    var res = await http.SendAsync(req);
                     text = await res.Content.ReadAsStringAsync();
                     if (!res.IsSuccessStatusCode) error = (int)res.StatusCode + " " + res.ReasonPhrase;
                 }
