@@ -7,16 +7,7 @@ using Xunit;
 
 public class FlowTests
 {
-    /// <summary>Runs the commands; returns the console lines of the stand-ins and what `show` printed.</summary>
-    static string Said(params string[] lines)
-    {
-        var w = new StringWriter();
-        var old = Console.Out;
-        Console.SetOut(w);
-        try { w.Write(GameRun.Run(lines)); }
-        finally { Console.SetOut(old); }
-        return w.ToString();
-    }
+    static string Said(params string[] lines) { return GameRun.Said(lines); }
 
     [Fact]
     public void TutorialPagesBySwipeAndDotThenBackToTheGame()

@@ -63,12 +63,9 @@ public class GameOverTests
         Assert.Equal(mode != ModeGame.ModeVSOnline, GameObject.Find("rekapButton") != null);
         if (share != null)
         {
-            var console = Console.Out;
-            var said = new StringWriter();
-            Console.SetOut(said);
-            try { GameRun.Run("tap shareButton"); } finally { Console.SetOut(console); }
-            Assert.Contains("[share] Sambung Kata / aku ", said.ToString());
-            Assert.Contains(share, said.ToString());
+            string said = GameRun.Said("tap shareButton");
+            Assert.Contains("[share] Sambung Kata / aku ", said);
+            Assert.Contains(share, said);
         }
         GameRun.Run("tap retryButton");
         Assert.Equal(scene, Application.loadedLevelName);

@@ -50,4 +50,15 @@ public static class GameRun
         foreach (var l in lines) output += Host.Run(l);
         return output;
     }
+
+    /// <summary>Runs the commands; returns the console lines of the stand-ins and what `show` printed.</summary>
+    public static string Said(params string[] lines)
+    {
+        var w = new StringWriter();
+        var old = Console.Out;
+        Console.SetOut(w);
+        try { w.Write(Run(lines)); }
+        finally { Console.SetOut(old); }
+        return w.ToString();
+    }
 }

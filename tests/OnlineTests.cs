@@ -15,12 +15,7 @@ public class OnlineTests
     static string As(string player, params string[] lines)
     {
         TurnBasedStandIn.Player = player;
-        var w = new StringWriter();
-        var old = Console.Out;
-        Console.SetOut(w);
-        try { w.Write(GameRun.Run(lines)); }
-        finally { Console.SetOut(old); }
-        return w.ToString();
+        return GameRun.Said(lines);
     }
 
     string Match(string key)
