@@ -25,7 +25,7 @@ namespace Pokkt
             Action<float> tick = null;
             tick = dt =>
             {
-                left -= (float)Engine.FrameTime;
+                left -= dt;
                 if (left > 1e-4f) return;
                 Engine.FrameHooks -= tick;
                 Engine.Say("video", "watched, reward " + Reward);
