@@ -11,9 +11,9 @@ public static partial class Scenes
         go.scoreText = B.Text("scoreText", null, "", 0, 3).gameObject;
         go.bestScoreText = B.Text("bestScoreText", null, "", 0, 2).gameObject;
         go.imgNewScore = B.Pic("imgNewScore", null, "new_record", 2, 3).gameObject;
-        go.bungkata = B.Obj("bungkata", null, -2, 0);
+        go.bungkata = B.Obj("mascot", null, -2, 0);
         // 0 lose, 1 win, 2 online lose, 3 online win, 4 Neng Bunga lose, 5 Neng Bunga win
-        B.Frames(go.bungkata, "bungkata", 6);
+        B.Frames(go.bungkata, "mascot", 6);
         go.otherPanel = Panel("otherPanel", 1);
         go.otherPanel2 = Panel("otherPanel2", 0);
 
@@ -29,6 +29,10 @@ public static partial class Scenes
             var b = B.Text(buttons[i].Item1, null, buttons[i].Item2, -4 + 2 * i, -6).gameObject;
             b.AddComponent<BoxCollider2D>();
             b.AddComponent<ButtonManager>().buttonTipe = buttons[i].Item3;
+            var frame = b.AddComponent<ButtonFrame>(); // pressed picture while the mouse is down
+            frame.spriteDefault = B.Blank(buttons[i].Item1 + "_0");
+            frame.spriteActive = B.Blank(buttons[i].Item1 + "_1");
+            b.AddComponent<SpriteRenderer>().sprite = frame.spriteDefault;
             var anim = b.AddComponent<AnimateManager>();
             anim.playOnStart = true;
             anim.animasiControls.Add(new AnimasiControl { animateValue = new Vector3(-4 + 2 * i, -4, 0), duration = 0.5f, delay = 0.1f * i });

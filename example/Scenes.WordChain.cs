@@ -26,7 +26,8 @@ public static partial class Scenes
         B.Text("notifText", notif);
         B.Pic("runnerTimer", null, "timer_bar", 0, 3.5f);
         B.Pic("ppImg", null, null, -3, 1.5f);
-        foreach (var (turn, label, x) in new[] { ("PlayerTurn", "Giliran Kamu", -1.4f), ("EnemyTurn", "Giliran Bung Kata", 3.2f) })
+        B.Button("restartButton", null, 4, 4.5f, game, "RestartButton");
+        foreach (var (turn, label, x) in new[] { ("PlayerTurn", "Giliran Kamu", -1.4f), ("EnemyTurn", "Giliran Lawan", 3.2f) })
         {
             var go = B.Obj(turn, null, x, 1.5f);
             B.Text("label", go, label);

@@ -44,7 +44,6 @@ public static partial class Scenes
     {
         var gpm = Manager(GamePlayManager.GameStatus.Intro);
         B.Obj("MainMenu").AddComponent<MainMenu>();
-        B.Text("title", null, "Sambung Kata", 0, 3);
         // The player's name: a tap opens the phone keyboard and the field rises to toPos above it.
         var field = B.Obj("textField", null, 0, -1);
         field.AddComponent<BoxCollider2D>().size = new Vector2(3, 1);

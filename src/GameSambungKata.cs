@@ -994,7 +994,7 @@ public class GameSambungKata : MonoBehaviour
 		
 		SetRandomWord();
 		
-		score = 0;
+		score = hush;
 	}
 	
 	[Signal]

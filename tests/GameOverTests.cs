@@ -72,18 +72,32 @@ public class GameOverTests
     }
 
     [Fact]
-    public void ButtonsIgnoreClicksWhileSlidingInThenMenuAndUnlockWork()
+    public void ButtonsShowThePressedPictureIgnoreClicksWhileSlidingInThenMenuAndUnlockWork()
     {
         GameRun.Start();
         GameStateManager.GetModeGame = ModeGame.PlayerVSSelf;
         GameRun.Run("scene GameOver", "tap menuButton");
         Assert.Equal("GameOver", Application.loadedLevelName);
+        var menu = GameObject.Find("menuButton");
+        menu.SendMessage("OnMouseDown");
+        Assert.Equal("menuButton_1", menu.GetComponent<SpriteRenderer>().sprite.name);
+        menu.SendMessage("OnMouseUp");
+        Assert.Equal("menuButton_0", menu.GetComponent<SpriteRenderer>().sprite.name);
         GameRun.Run("wait 1", "tap unlockButton", "tap menuButton");
         Assert.Equal("Menu", Application.loadedLevelName);
 
         GameRun.Restart();
         GameRun.Run("wait 5");
         Assert.True(GameStateManager.NengBunga);
+    }
+
+    [Fact]
+    public void AScriptsExceptionIsLoggedAndTheFrameGoesOn()
+    {
+        GameRun.Start();
+        GameOverScreen(ModeGame.ModeRegular, ExtensionMode.PlayerCasual, true); // GameOver.Update throws: tmOPanel2 is unset in this mode
+        GameRun.Run("tap menuButton", "wait 1");
+        Assert.Equal("Menu", Application.loadedLevelName);
     }
 
     /// <summary>Every other total far past any target, so only the achievement's own total counts.</summary>

@@ -88,7 +88,7 @@ public class OnlineTests
         string s = As("Ani", "wait 13", "show", "tap shareButton");
         Assert.Contains("[games] match lost to Budi", s);
         Assert.Contains("scene: GameOver", s);
-        Assert.Contains("bungkata: [sprite bungkata_2]", s);
+        Assert.Contains("mascot: [sprite mascot_2]", s);
         Assert.Contains("[share] Sambung Kata / aku dikalahkan Budi di kata ke0 ", s);
         Assert.Equal("Complete", Match("status"));
 
@@ -97,7 +97,7 @@ public class OnlineTests
         s = As("Budi", "scene Menu", "wait 1", "tap okMatch", "wait 1.5", "show");
         Assert.Contains("notifText: Musuh Mati Langkah", s);
         s = As("Budi", "wait 2.5", "show", "tap shareButton");
-        Assert.Contains("bungkata: [sprite bungkata_3]", s);
+        Assert.Contains("mascot: [sprite mascot_3]", s);
         Assert.Contains("otherValue: KAMU MENANG", s);
         Assert.Contains("[share] Sambung Kata / aku berhasil mengalahkan Ani di kata ke1 ", s);
     }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's player loop (not Unity itself): it keeps the scene's objects,
 // runs Awake/Start/Update, Invoke and coroutines frame by frame, loads scenes through the host
-// and carries the host's input. The host (example/) and the tests drive it.
+// and carries the host's input; a script's exception is logged and the frame goes on. The host
+// (example/) and the tests drive it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -148,7 +149,10 @@ namespace UnityEngine
                 while (stack.Count > 0)
                 {
                     var e = stack.Peek();
-                    if (!e.MoveNext()) { stack.Pop(); continue; }
+                    bool more;
+                    try { more = e.MoveNext(); }
+                    catch (Exception x) { Debug.LogException(x); break; } // a coroutine that throws ends
+                    if (!more) { stack.Pop(); continue; }
                     var y = e.Current;
                     if (y is IEnumerator inner) { stack.Push(inner); continue; }
                     if (y is WaitForSeconds w) w.until = Time.time + w.seconds;

@@ -257,13 +257,13 @@ namespace UnityEngine
             return c;
         }
 
-        /// <summary>Calls a method of this script by name (any access, base types too).</summary>
+        /// <summary>Calls a method of this script by name (any access, base types too); an exception is logged, as the engine does.</summary>
         internal void Call(string method, params object[] args)
         {
             var m = Engine.FindMethod(GetType(), method, args.Length);
             if (m == null) return;
             try { m.Invoke(this, args); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
         public static void print(object message) { Debug.Log(message); }

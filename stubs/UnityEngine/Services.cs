@@ -37,6 +37,7 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
         public static void LogError(object message) { Console.Error.WriteLine("ERROR: " + message); }
+        public static void LogException(Exception e) { Console.Error.WriteLine(e); }
     }
 
     /// <summary>Kept in a file: UNITY_PREFS names it, else playerprefs.txt in the working folder.</summary>
