@@ -36,8 +36,8 @@ public class AchievementGameOver : IAchievementQuavilio
 
     public void InitData()
     {
-        // Key is nameAchievement's number followed by "grab"; for example, 3 gives "3grab".
-        string nameKey = nameAchievement + "grab";
+        // Key is the games-service id followed by "grab", e.g. "ACHIEVEMENT_ID_03grab".
+        string nameKey = idGoogle + "grab";
         // Only the claim flag is restored here. isComplete starts false on every new instance, so
         // Check can report again.
         if (EncryptedPlayerPrefs.HasKey(nameKey))
@@ -49,9 +49,9 @@ public class AchievementGameOver : IAchievementQuavilio
 
     public void SaveData()
     {
-        string nameKey = nameAchievement + "grab";
-        // Writes only when the key already exists. This method never creates the key.
-        if (EncryptedPlayerPrefs.HasKey(nameKey))
+        string nameKey = idGoogle + "grab";
+        // Writes only a claimed flag, so a check before InitData does not clear a stored claim.
+        if (isClaimPoint)
         {
             EncryptedPlayerPrefs.SetInt(nameKey, isClaimPoint? 1 :0);
 

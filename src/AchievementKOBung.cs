@@ -33,7 +33,7 @@ public class AchievementKOBung : IAchievementQuavilio
 
     public void InitData()
     {
-        string nameKey = nameAchievement + "grab";
+        string nameKey = idGoogle + "grab";
         if (EncryptedPlayerPrefs.HasKey(nameKey))
         {
             isClaimPoint = EncryptedPlayerPrefs.GetInt(nameKey) == 0 ? false : true;
@@ -51,10 +51,10 @@ public class AchievementKOBung : IAchievementQuavilio
 
     public void SaveData()
     {
-        string nameKey = nameAchievement + "grab";
-        // Updates an existing key only. Nothing here writes the "complete" key that InitData
+        string nameKey = idGoogle + "grab";
+        // Writes only a claimed flag. Nothing here writes the "complete" key that InitData
         // reads.
-        if (EncryptedPlayerPrefs.HasKey(nameKey))
+        if (isClaimPoint)
         {
             EncryptedPlayerPrefs.SetInt(nameKey, isClaimPoint? 1 :0);
 

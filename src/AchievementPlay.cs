@@ -36,8 +36,8 @@ public class AchievementPlay : IAchievementQuavilio
 
     public void InitData()
     {
-        // Key is nameAchievement's number plus "grab". Completion is not restored.
-        string nameKey = nameAchievement + "grab";
+        // Key is the games-service id plus "grab". Completion is not restored.
+        string nameKey = idGoogle + "grab";
         if (EncryptedPlayerPrefs.HasKey(nameKey))
         {
             isClaimPoint = EncryptedPlayerPrefs.GetInt(nameKey) == 0 ? false : true;
@@ -47,9 +47,9 @@ public class AchievementPlay : IAchievementQuavilio
 
     public void SaveData()
     {
-        string nameKey = nameAchievement + "grab";
-        // Writes only if the key is already present.
-        if (EncryptedPlayerPrefs.HasKey(nameKey))
+        string nameKey = idGoogle + "grab";
+        // Writes only a claimed flag.
+        if (isClaimPoint)
         {
             EncryptedPlayerPrefs.SetInt(nameKey, isClaimPoint? 1 :0);
 

@@ -27,8 +27,8 @@ public class AchievementTotalPlay : IAchievementQuavilio
 
     public void InitData()
     {
-        // Restores only the claim flag, stored under nameAchievement followed by "grab".
-        string nameKey = nameAchievement + "grab";
+        // Restores only the claim flag, stored under idGoogle followed by "grab".
+        string nameKey = idGoogle + "grab";
         if (EncryptedPlayerPrefs.HasKey(nameKey))
         {
             isClaimPoint = EncryptedPlayerPrefs.GetInt(nameKey) == 0 ? false : true;
@@ -38,9 +38,9 @@ public class AchievementTotalPlay : IAchievementQuavilio
 
     public void SaveData()
     {
-        // No write happens when the key is absent.
-        string nameKey = nameAchievement + "grab";
-        if (EncryptedPlayerPrefs.HasKey(nameKey))
+        // No write happens until the points are claimed.
+        string nameKey = idGoogle + "grab";
+        if (isClaimPoint)
         {
             EncryptedPlayerPrefs.SetInt(nameKey, isClaimPoint? 1 :0);
 

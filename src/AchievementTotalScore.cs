@@ -36,7 +36,7 @@ public class AchievementTotalScore : IAchievementQuavilio
 
     public void InitData()
     {
-        string nameKey = nameAchievement + "grab";
+        string nameKey = idGoogle + "grab";
         // Only the claim flag is reloaded, so completion is checked again on each new instance.
         if (EncryptedPlayerPrefs.HasKey(nameKey))
         {
@@ -47,9 +47,9 @@ public class AchievementTotalScore : IAchievementQuavilio
 
     public void SaveData()
     {
-        string nameKey = nameAchievement + "grab";
-        // Existing keys only; this method never creates one.
-        if (EncryptedPlayerPrefs.HasKey(nameKey))
+        string nameKey = idGoogle + "grab";
+        // Claimed flags only, so an unclaimed check never overwrites a stored claim.
+        if (isClaimPoint)
         {
             EncryptedPlayerPrefs.SetInt(nameKey, isClaimPoint? 1 :0);
 

@@ -28,8 +28,8 @@ public class AchievementUnlockWord : IAchievementQuavilio
 
     public void InitData()
     {
-        // Only the claim flag comes back from storage, under nameAchievement followed by "grab".
-        string nameKey = nameAchievement + "grab";
+        // Only the claim flag comes back from storage, under idGoogle followed by "grab".
+        string nameKey = idGoogle + "grab";
         if (EncryptedPlayerPrefs.HasKey(nameKey))
         {
             isClaimPoint = EncryptedPlayerPrefs.GetInt(nameKey) == 0 ? false : true;
@@ -39,9 +39,9 @@ public class AchievementUnlockWord : IAchievementQuavilio
 
     public void SaveData()
     {
-        string nameKey = nameAchievement + "grab";
-        // Saves only when the key already exists.
-        if (EncryptedPlayerPrefs.HasKey(nameKey))
+        string nameKey = idGoogle + "grab";
+        // Saves only a claimed flag.
+        if (isClaimPoint)
         {
             EncryptedPlayerPrefs.SetInt(nameKey, isClaimPoint? 1 :0);
 

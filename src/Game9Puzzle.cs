@@ -270,7 +270,7 @@ public class Game9Puzzle : MonoBehaviour
             levelData = GameStateManager.IdLevel + 1;
         }
 
-        if (highscore < movePuzzle || highscore == 0)
+        if (highscore > movePuzzle || highscore == 0)
         {
             highscore = movePuzzle;
         }

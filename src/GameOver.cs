@@ -135,7 +135,7 @@ public class GameOver : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
 	{
-	    if (GameStateManager.IsWin)
+	    if (GameStateManager.IsWin && GameStateManager.GetModeGame != ModeGame.ModeRegular)
 	    {
 	        tmScore.text = GameStateManager.Score.ToString();
             tmOPanel2.text = GameStateManager.BonusScore.ToString();

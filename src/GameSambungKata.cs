@@ -1040,15 +1040,15 @@ public class GameSambungKata : MonoBehaviour
 	}
 
 	/// <summary>
-	/// One second chance per game through a rewarded video, and none in online mode.
+	/// One second chance per game through a rewarded video, and none in online mode or after a win.
 	/// </summary>
 	public bool secondaryChance = true;
     private void SetGameOver()
     {
-		// The first game over only opens the video panel. A completed close of the panel, or a
-		// later call, runs the real game over below.
+		// The first game over of a lost game only opens the video panel. A completed close of the
+		// panel, or a later call, runs the real game over below.
 		if(secondaryChance &&
-		   modeGame != ModeGame.ModeVSOnline)
+		   modeGame != ModeGame.ModeVSOnline && !GameStateManager.IsWin)
 		{
 			secondaryChance = false;
 			turnGame = Turn.PauseTurn;

@@ -35,17 +35,15 @@ public class GooglePlay : MonoBehaviour {
 				GameStateManager.Username = Social.localUser.userName.Split(' ')[0];
 				GameStateManager.UserTexture = Social.localUser.image;
 				status = "Signed In Successfuly";
+				// Authentication is asynchronous, so the match and invitation delegates are
+				// registered here, once it has succeeded.
+				PlayGamesPlatform.Instance.TurnBased.RegisterMatchDelegate(OnGotMatch);
+				PlayGamesPlatform.Instance.RegisterInvitationDelegate(OnGotInvitation);
 			}else{
 				status = "Failed To Sign In";
 			}
 			 
 		});
-		// Authentication is asynchronous, so this check usually runs before the callback. In that
-		// case the match and invitation delegates are not registered.
-		if(Social.Active.localUser.authenticated){
-			PlayGamesPlatform.Instance.TurnBased.RegisterMatchDelegate(OnGotMatch);
-			PlayGamesPlatform.Instance.RegisterInvitationDelegate(OnGotInvitation);
-	    }
 	}
 	private string status = "Authenticating...";
 	

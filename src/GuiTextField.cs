@@ -50,6 +50,7 @@ public class GuiTextField : MonoBehaviour {
 				EncryptedPlayerPrefs.SetString("namethunder",text);
 				GamePlayManager.RunningSecond = true;
 				keyboard = null;
+				isOnInput = false;
 				TouchScreenKeyboard.hideInput = true;
 				
 				MainMenu.instance.PlayAfterInputName();

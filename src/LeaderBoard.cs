@@ -113,7 +113,7 @@ public class LeaderBoard : MonoBehaviour {
 	}
 	
 	public void Call(){
-		Show(0);
+		Show(currentIDShow);
 	}
 
 	public void Show(int idShow) {
@@ -231,6 +231,7 @@ public class LeaderBoard : MonoBehaviour {
 							textName.color = new Color(0,0,0);
 							textScore.color = new Color(0,0,0);
 							textNumber.text = ">#" + id;
+							break;
 						}
 					}
 				}
@@ -368,7 +369,7 @@ public class LeaderBoard : MonoBehaviour {
 		UTF8Encoding encoding = new UTF8Encoding();  
 		Hashtable postHeader = new Hashtable();
 		postHeader.Add("Content-Type", "text/json");
-		postHeader.Add("Content-Length", jsonString.Length.ToString());
+		postHeader.Add("Content-Length", encoding.GetByteCount(jsonString).ToString());
 
 		print("jsonString: " + jsonString);
 		
@@ -388,6 +389,7 @@ public class LeaderBoard : MonoBehaviour {
 			Debug.Log("returned data" + request.data); 
 
 		}
+		request.Dispose();
 	}
 	
 	/// <summary>
@@ -398,11 +400,11 @@ public class LeaderBoard : MonoBehaviour {
 		StopCoroutine("getWeekly");
 		StopCoroutine("getAllTime");
 		//Daily
-		StartCoroutine(getDaily());
+		StartCoroutine("getDaily");
 		//Weekly
-		StartCoroutine(getWeekly());
+		StartCoroutine("getWeekly");
 		//Alltime
-		StartCoroutine(getAllTime());
+		StartCoroutine("getAllTime");
 	}
 
 	public IEnumerator getDaily(){
@@ -417,11 +419,12 @@ public class LeaderBoard : MonoBehaviour {
 			Debug.Log ("Result Daily : " +request.text);
 			ProsesData(request.text, ScoreTime.Daily);
 			request.Dispose();
-			Show(0);
+			if(Application.loadedLevelName == "Leaderboard") Show(currentIDShow);
 		}
 		else
 		{
 			Debug.Log ("Fail Daily"); 
+			request.Dispose();
 		}
 	}
 
@@ -440,6 +443,7 @@ public class LeaderBoard : MonoBehaviour {
 		else
 		{
 			Debug.Log ("Fail Weekly"); 
+			request.Dispose();
 		}
 	}
 
@@ -457,6 +461,7 @@ public class LeaderBoard : MonoBehaviour {
 		else
 		{
 			Debug.Log ("Fail Alltime"); 
+			request.Dispose();
 		}
 	}
 

@@ -39,7 +39,7 @@ public class RandomImage : MonoBehaviour {
 
 	void Start () {
         isMultipe = GameStateManager.ManifestData.multiple;
-        timer = GameStateManager.ManifestData.timer;
+        t = GameStateManager.ManifestData.timer;
 
         timebar = GameObject.Find("timebar").transform;
 
@@ -92,12 +92,12 @@ public class RandomImage : MonoBehaviour {
         f = 0;
         nextR = Random.Range(0, totalImage);
 
-        // Steers away from repeating the last image: with totalImage 7, a repeat of 3 becomes 7 -
-        // 3 + 1 = 5, and results past the end are clamped to the last index.
+        // Steers away from repeating the last image: a repeat of 3 becomes 4, and a repeat of the
+        // last index wraps to 0.
         if (nextR == r)
         {
-            r = totalImage - nextR + 1;
-            r = r >= totalImage ? totalImage - 1 : r;
+            r = nextR + 1;
+            r = r >= totalImage ? 0 : r;
         }
         else
         {
@@ -178,10 +178,9 @@ public class RandomImage : MonoBehaviour {
         else
         {
             // Otherwise the side is fixed: the correct name goes left only when mainCategory, the
-            // first line of list 1 or the formatted wrong name when that contains a slash, equals
-            // it.
+            // first line of list 1 formatted like the names, equals it.
             string mainCategory = dataList[1][0];
-            string[] splitdata = nameFalse.Split('/');
+            string[] splitdata = mainCategory.Split('/');
 
             splitLength = splitdata.Length;
             if (splitLength > 1)

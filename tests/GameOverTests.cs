@@ -29,11 +29,14 @@ public class GameOverTests
         Assert.Contains("scoreText: 1\nbestScoreText: 1\nimgNewScore: [sprite new_record]", over);
         Assert.Contains(Reported("ACHIEVEMENT_ID_01"), Social.Reported);
         Assert.Contains(Reported("ACHIEVEMENT_ID_02"), Social.Reported);
+        GameStateManager.ListAchievement.Single(a => a.idGoogle == "ACHIEVEMENT_ID_01").Claim();
 
         GameRun.Restart();
         var t = Tracker.Instance;
         Assert.Equal((1, 1, 1, 0, 1), (t.TotalPlay, t.TotalGameOver, t.TotalGameOverWithNG, t.TotalGameOverWithUlang, t.NPlayKlasik));
         Assert.Contains(new Word("sarung", "", ""), t.AllWords);
+        // The claim of the first comes back, and only for it.
+        Assert.Equal(new[] { "ACHIEVEMENT_ID_01" }, GameStateManager.ListAchievement.Where(a => a.isClaimPoint).Select(a => a.idGoogle));
     }
 
     [Fact]
@@ -92,10 +95,10 @@ public class GameOverTests
     }
 
     [Fact]
-    public void AScriptsExceptionIsLoggedAndTheFrameGoesOn()
+    public void AWinLeftFromAWordGameEndsARegularRoundWithoutAnError()
     {
         GameRun.Start();
-        GameOverScreen(ModeGame.ModeRegular, ExtensionMode.PlayerCasual, true); // GameOver.Update throws: tmOPanel2 is unset in this mode
+        Assert.DoesNotContain("Exception", GameRun.Errors(() => GameOverScreen(ModeGame.ModeRegular, ExtensionMode.PlayerCasual, true)));
         GameRun.Run("tap menuButton", "wait 1");
         Assert.Equal("Menu", Application.loadedLevelName);
     }

@@ -61,4 +61,15 @@ public static class GameRun
         finally { Console.SetOut(old); }
         return w.ToString();
     }
+
+    /// <summary>Does that; returns what was written on stderr meanwhile (Debug.Log, logged exceptions).</summary>
+    public static string Errors(Action run)
+    {
+        var w = new StringWriter();
+        var old = Console.Error;
+        Console.SetError(w);
+        try { run(); }
+        finally { Console.SetError(old); }
+        return w.ToString();
+    }
 }

@@ -106,6 +106,22 @@ public class LeaderboardTests : IDisposable
         Assert.Equal(new[] { "#1", ">#2" }, Col(bung, "count"));
     }
 
+    [Fact]
+    public void ArrivingScoresKeepTheShownTabAndOnlyTheLeaderboardDrawsThem()
+    {
+        Serve("[{\"Board\":\"77\",\"Username\":\"sari\",\"Score\":\"40\",\"Time\":\"" + DateTime.UtcNow.ToString("o") + "\"}]");
+        GameRun.Start();
+        string week = GameRun.Run("scene Leaderboard", "tap btn_week", "wait 1.1", "show");
+        Assert.Contains("text_subtitle: WEEKLY", week);
+        string combo = GameRun.Run("tap btn_combo", "wait 1.1", "show");
+        Assert.Contains("text_subtitle: WEEKLY", combo);
+        Assert.Equal(new[] { "sari" }, Col(combo, "name"));
+
+        string errors = GameRun.Errors(() => { GameRun.Run("scene Quiz"); LeaderBoard.instance.GetData(); GameRun.Run("wait 0.5"); });
+        Assert.DoesNotContain("Exception", errors);
+        Assert.NotNull(LeaderBoard.instance.scoresDaily);
+    }
+
     [Theory]
     [InlineData(true)]  // the board is empty
     [InlineData(false)] // the server is stopped: nothing is got, the push fails quietly

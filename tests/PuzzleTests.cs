@@ -42,6 +42,18 @@ public class PuzzleTests
     }
 
     [Fact]
+    public void TheRecordIsTheFastestSolveInSeconds()
+    {
+        GameRun.Start(1);
+        foreach (var (wait, record) in new[] { (5, 5), (2, 2), (4, 2) })
+        {
+            GameRun.Restart(1);
+            GameRun.Run("scene Puzzle 0 2", "wait " + wait, "swipe right", "swipe down", "swipe left", "wait 1");
+            Assert.Equal(record, PlayerPrefs.GetInt("HighScore-0-ModeRegular"));
+        }
+    }
+
+    [Fact]
     public void SwipesMoveTheTileBesideTheGapAndStopAtTheEdges()
     {
         GameRun.Start(3);
