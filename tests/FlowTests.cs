@@ -1,4 +1,4 @@
-// Issue 11: the tutorial, the back key and scene flow, ads, the rate-or-quit dialog, the player's
+// The tutorial, the back key and scene flow, ads, the rate-or-quit dialog, the player's
 // name, the daily reminder and the sound, through the example's scenes.
 using System;
 using System.IO;

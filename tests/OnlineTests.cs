@@ -1,4 +1,4 @@
-// Issue 7: the online match through the games-service stand-in. One engine plays both sides: the
+// The online match through the games-service stand-in. One engine plays both sides: the
 // stand-in's player is switched between Ani and Budi, and each turn reaches the other side through
 // the match folder and GooglePlay's popups, as with two running copies.
 using System;
