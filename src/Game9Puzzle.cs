@@ -198,7 +198,7 @@ public class Game9Puzzle : MonoBehaviour
         var arr = GameStateManager.Dimension * GameStateManager.Dimension;
         GameStateManager.CurrentSpriteArr = new Sprite[arr];
 
-        Texture2D t = sprites[GameStateManager.IdLevel].texture as Texture2D;
+        Texture2D t = sprites[GameStateManager.IdLevel].texture;
         Rect rect = t.GetRect();
 
         // Calculate the width and height of each tile
@@ -214,7 +214,7 @@ public class Game9Puzzle : MonoBehaviour
             // Tile j sits at column j % Dimension and row j / Dimension, counted from the
             // texture's bottom-left; for Dimension 3, j = 4 gives the rect (100, 100, 100, 100) in
             // the example above.
-            GameStateManager.CurrentSpriteArr[j] = Sprite.Create(t, new Rect((j % GameStateManager.Dimension) * spriteWidth, (int)(j / GameStateManager.Dimension) * spriteWidth, spriteWidth, spriteHeight), new Vector2(0, 0));
+            GameStateManager.CurrentSpriteArr[j] = Sprite.Create(t, new Rect((j % GameStateManager.Dimension) * spriteWidth, (j / GameStateManager.Dimension) * spriteWidth, spriteWidth, spriteHeight), new Vector2(0, 0));
 
         }
 
@@ -253,7 +253,7 @@ public class Game9Puzzle : MonoBehaviour
         // cast; e.g. 73.9 s is sent as 73.
         movePuzzle = (int)Time.timeSinceLevelLoad;
 
-        LeaderBoard.instance.SendDataID(name, (float)movePuzzle, id);
+        LeaderBoard.instance.SendDataID(name, movePuzzle, id);
 
         print("Nice Move");
         int levelData = 0;

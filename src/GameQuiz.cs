@@ -193,7 +193,7 @@ public class GameQuiz : MonoBehaviour
 		
 		// Cuts the level texture into Dimension×Dimension square tiles of width
 		// texture.width/Dimension. For example, 512 px with Dimension 4 gives 16 tiles of 128 px.
-		int countCurrentSprite = (int)GameStateManager.Dimension * (int)GameStateManager.Dimension;
+		int countCurrentSprite = GameStateManager.Dimension * GameStateManager.Dimension;
 		GameStateManager.CurrentSpriteArr = new Sprite[countCurrentSprite];
 		Texture2D curTexture = spriteResources[GameStateManager.IdLevel].texture;
 		Rect curRect = Extensions.GetRect(curTexture);
@@ -206,10 +206,10 @@ public class GameQuiz : MonoBehaviour
 			// column i%Dimension and row i/Dimension.
 			GameStateManager.CurrentSpriteArr[i] =  (Sprite.Create(curTexture, 
 			                                                       new Rect(
-				(float)i % GameStateManager.Dimension * spriteWidth, 
+				i % GameStateManager.Dimension * spriteWidth, 
 				i / GameStateManager.Dimension * spriteWidth, 
-				(float)spriteWidth, 
-				(float)spriteWidth), 
+				spriteWidth, 
+				spriteWidth), 
 			                                                       new Vector2(0,0)));
 		}
 		

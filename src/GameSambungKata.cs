@@ -318,7 +318,7 @@ public class GameSambungKata : MonoBehaviour
                 // Each character beyond 7 shrinks the text by 0.18 divided by its position. One
                 // extra character gives 0.82, two give 0.73, three give 0.67. The sum keeps
                 // growing, so very long text can reach zero or a negative scale.
-                finalScale -= (((float)1 / i) * 0.18f);
+                finalScale -= ((1f / i) * 0.18f);
             }
 
             tmRight.transform.localScale = new Vector3(finalScale, finalScale, finalScale);
@@ -374,7 +374,7 @@ public class GameSambungKata : MonoBehaviour
 		{
 			// This gives the remaining fraction of the turn. For example, 5.5 s left of 11 gives a
 			// bar scale of 0.5.
-			float scaleX = currentTimer * 1.0f / TIMER_GAMES_ARR[idTimer];
+			float scaleX = currentTimer / TIMER_GAMES_ARR[idTimer];
 		
 			if(!DOTween.IsTweening(barTimer.transform))
 			{

@@ -76,7 +76,7 @@ public class Pic9Puzzle : MonoBehaviour
 
             GameObject objStr = new GameObject("image-" + counter);
 
-            SpriteRenderer sr = objStr.AddComponent<SpriteRenderer>() as SpriteRenderer;
+            SpriteRenderer sr = objStr.AddComponent<SpriteRenderer>();
             sr.sprite = sprite;
             objStr.transform.parent = this.transform;
 
@@ -103,7 +103,7 @@ public class Pic9Puzzle : MonoBehaviour
                 break;
 
             GameObject objStr = new GameObject("shadow-" + counter);
-            SpriteRenderer sr = objStr.AddComponent<SpriteRenderer>() as SpriteRenderer;
+            SpriteRenderer sr = objStr.AddComponent<SpriteRenderer>();
             sr.sprite = shadowGrid;
 
             objStr.transform.parent = this.transform;

@@ -132,7 +132,7 @@ namespace SimpleJSON {
 			// Binary layout: the Class tag byte, the entry count as an int, then each key string
 			// followed by its value's own serialization.
 			aWriter.Write ((byte)JSONBinaryTag.Class);
-			aWriter.Write ((int)m_Dict.Count);
+			aWriter.Write (m_Dict.Count);
 			foreach (string K in m_Dict.Keys) {
 				aWriter.Write (K);
 				m_Dict [K].Serialize (aWriter);
