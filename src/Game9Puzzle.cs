@@ -199,7 +199,6 @@ public class Game9Puzzle : MonoBehaviour
         GameStateManager.CurrentSpriteArr = new Sprite[arr];
 
         Texture2D t = sprites[GameStateManager.IdLevel].texture;
-        Rect rect = t.GetRect();
 
         // Calculate the width and height of each tile
         float spriteWidth = t.width / GameStateManager.Dimension;

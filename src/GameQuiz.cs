@@ -196,7 +196,6 @@ public class GameQuiz : MonoBehaviour
 		int countCurrentSprite = GameStateManager.Dimension * GameStateManager.Dimension;
 		GameStateManager.CurrentSpriteArr = new Sprite[countCurrentSprite];
 		Texture2D curTexture = spriteResources[GameStateManager.IdLevel].texture;
-		Rect curRect = Extensions.GetRect(curTexture);
 		float spriteWidth = curTexture.width/GameStateManager.Dimension;
 
         GameStateManager.WidhtImage = spriteWidth;

@@ -563,22 +563,20 @@ public class GameSambungKata : MonoBehaviour
 			return;
 		}
 
-		string character 		= rndWord;
-
 		lastPiece 				= GetLastPieceWord(rndWord);
 
 		// LastIndexOf keeps everything before the piece's final occurrence as the fixed part of
 		// the chain. For "makan" that part is "ma".
-		string firstpiece 		= character.Substring(0, character.LastIndexOf(lastPiece));
+		string firstpiece 		= rndWord.Substring(0, rndWord.LastIndexOf(lastPiece));
 		
 		allText 				+= firstpiece;
-		currentWord 			= character;
+		currentWord 			= rndWord;
 		
-		meaning					= GetMeaning(character);
+		meaning					= GetMeaning(rndWord);
 		SetMeaningText();
 		
-		wordAnswerList.Add(new Word(character, lastPiece, meaning));
-		answerList.Add(character);
+		wordAnswerList.Add(new Word(rndWord, lastPiece, meaning));
+		answerList.Add(rndWord);
 		idWordList.Add(tempId);
 	}
 
@@ -628,7 +626,6 @@ public class GameSambungKata : MonoBehaviour
 	
 	protected virtual void SendText()
 	{
-        string beforeText       = typedText;
 		string word 			= lastPiece + typedText;
 
 		print("text :"+ word);
@@ -678,12 +675,11 @@ public class GameSambungKata : MonoBehaviour
 			if(modeGame == ModeGame.ModeVSOnline)
 			{
 				turnGame = Turn.PauseTurn;
-				string token = allText + "";
 				setDeFocusInput();
 
-				// The token is a copy of the chain text taken before the coroutine appends the new
-				// word's leading letters.
-				OnlineManager.SendTurnData(token, lastPieceID, firstPieceID, score, scoreEne, idWordList);
+				// The chain text is sent as it stands, before the coroutine appends the new word's
+				// leading letters.
+				OnlineManager.SendTurnData(allText, lastPieceID, firstPieceID, score, scoreEne, idWordList);
 			}
 			else
 			{
@@ -1698,19 +1694,17 @@ public class GameSambungKata : MonoBehaviour
 		wordAnswerList = new List<Word>();
 		wordAnswerPlayerList = new List<Word>();
 		
-		string rndWord = word;
-		
 		lastPiece = GetLastPieceWord(word);
 		
-		string firstpiece = rndWord.Substring(0, rndWord.LastIndexOf(lastPiece));
+		string firstpiece = word.Substring(0, word.LastIndexOf(lastPiece));
 		
 		allText           += firstpiece;
-		currentWord        = rndWord;
+		currentWord        = word;
 		
-		meaning            = GetMeaning(rndWord);
+		meaning            = GetMeaning(word);
 		
-		wordAnswerList.Add(new Word(rndWord, lastPiece, meaning));
-		answerList.Add(rndWord);
+		wordAnswerList.Add(new Word(word, lastPiece, meaning));
+		answerList.Add(word);
 		
 		SetPieceColor();
 	}
@@ -1727,8 +1721,6 @@ public class GameSambungKata : MonoBehaviour
 
 		OnlineManager.TurnMode = TurnOnline.Player;
 		setFocusInput();
-		
-		string dataWord = dataWordMatch;
 		
 		ResetWordAnswer();
 		
@@ -1812,8 +1804,6 @@ public class GameSambungKata : MonoBehaviour
 			return;
 		}
 
-		string dataWord = dataWordMatch;
-		
 		ResetWordAnswer();
 		
 		playerTurnObject.transform.DOMoveX(-3.2f, 0.85f).SetEase(Ease.InBack);

@@ -111,10 +111,6 @@ public class GooglePlay : MonoBehaviour {
 				OnlineManager.TurnMode = TurnOnline.Enemy;
 			}
 			
-			
-			string startingPlayer = GooglePlaySample.Util.GetOpponentName(match);
-			
-			
             OnlineManager.debuggerString = "Set Here";
 				OnlineManager.MatchData = match;
 				
@@ -151,11 +147,9 @@ public class GooglePlay : MonoBehaviour {
 	void PressOkInvite(){
 		GameStateManager.GetModeGame = ModeGame.ModeVSOnline;
 		
-		Invitation arg = mIncomingInvite;
-		
 		// Accepting an invitation goes through OnMatchStartedOut, which loads the scene once the
 		// accept succeeds.
-		PlayGamesPlatform.Instance.TurnBased.AcceptInvitation(arg.InvitationId, OnMatchStartedOut);
+		PlayGamesPlatform.Instance.TurnBased.AcceptInvitation(mIncomingInvite.InvitationId, OnMatchStartedOut);
     	mIncomingInvite = null;
 		
 		DisableHandler(InviteOutHandler);
@@ -163,8 +157,7 @@ public class GooglePlay : MonoBehaviour {
 	
 	[Signal]
 	void PressRejectInvite(){
-		Invitation arg = mIncomingInvite;
-		PlayGamesPlatform.Instance.TurnBased.DeclineInvitation(arg.InvitationId);
+		PlayGamesPlatform.Instance.TurnBased.DeclineInvitation(mIncomingInvite.InvitationId);
 		mIncomingInvite = null;
 		DisableHandler(InviteOutHandler);
 	}
@@ -172,12 +165,11 @@ public class GooglePlay : MonoBehaviour {
 	[Signal]
 	void PressOkMatch(){
 		GameStateManager.GetModeGame = ModeGame.ModeVSOnline;
-		TurnBasedMatch mach = mIncomingMatch;
         if(mIncomingMatch!= null){
-			OnlineManager.MatchData = mach;
+			OnlineManager.MatchData = mIncomingMatch;
 		}
 		// Passes success as true directly. A null match would throw when its fields are read.
-		OnMatchStartedOut(true, mach);
+		OnMatchStartedOut(true, mIncomingMatch);
 		
 		mIncomingMatch = null;
         DisableHandler(MatchOutHandler);

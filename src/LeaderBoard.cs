@@ -351,8 +351,7 @@ public class LeaderBoard : MonoBehaviour {
 
 	public IEnumerator SendData(string username, float score)
 	{ 
-		bool lowestScore = isLowerScore;
-		if(lowestScore){
+		if(isLowerScore){
 			score = normalizeScore - score;
 		}
 
@@ -489,7 +488,6 @@ public class LeaderBoard : MonoBehaviour {
 	}
 
 	public void ProsesData(string text, ScoreTime sTime){
-		bool lowestScore = isLowerScore;
 		JSONNode node = JSONNode.Parse(text);
 		List<DataScore> result = new List<DataScore>();
 		if(node["status"].AsBool){
@@ -501,7 +499,7 @@ public class LeaderBoard : MonoBehaviour {
 				result.Add(new DataScore(){
 					userName = item["username"].Value,
 					timestamp = item["timestamp"].Value,
-					score = lowestScore ? normalizeScore - value : value
+					score = isLowerScore ? normalizeScore - value : value
 				});
 				Debug.Log("data each :" + item.ToString());
 			}

@@ -32,24 +32,19 @@ public class LeaderBoardButton : MonoBehaviour {
 			LeaderBoard.instance.Show(2);
 			break;
 		case "btn_sendiri":
-			int id = 0;
-			LeaderBoard.instance.ResetShow(id);
+			LeaderBoard.instance.ResetShow(0);
 			break;
 		case "btn_bung":
-			id = 1;
-			LeaderBoard.instance.ResetShow(id);
+			LeaderBoard.instance.ResetShow(1);
 			break;
 		case "btn_combo":
-			id = 2;
-			LeaderBoard.instance.ResetShow(id);
+			LeaderBoard.instance.ResetShow(2);
 			break;
 		case "btn_timer":
-			id = 3;
-			LeaderBoard.instance.ResetShow(id);
+			LeaderBoard.instance.ResetShow(3);
 			break;
 		case "btn_sudden":
-			id = 4;
-			LeaderBoard.instance.ResetShow(id);
+			LeaderBoard.instance.ResetShow(4);
 			break;
 		case "btn_back":
 			GamePlayManager.LoadScene("Menu");

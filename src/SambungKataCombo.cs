@@ -79,8 +79,6 @@ public class SambungKataCombo : GameSambungKata {
 
     protected override void SendText()
     {
-        InputField inputField = GameObject.Find("InputField").GetComponent<InputField>();
-
         string textSend = lastPiece + typedText;
         print("text :" + textSend);
 

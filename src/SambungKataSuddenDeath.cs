@@ -18,8 +18,6 @@ public class SambungKataSuddenDeath : GameSambungKata {
 
     protected override void SendText()
     {
-        InputField inputField = GameObject.Find("InputField").GetComponent<InputField>();
-
         string textSend = lastPiece + typedText;
         print("text :" + textSend);
 
