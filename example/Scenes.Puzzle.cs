@@ -59,7 +59,7 @@ public static partial class Scenes
         GameStateManager.CurrentSprite = sprites[level];
         Texture2D t = sprites[level].texture;
         float w = t.width / dimension;
-        GameStateManager.WidhtImage = w;
+        GameStateManager.WidthImage = w;
         GameStateManager.CurrentSpriteArr = new Sprite[dimension * dimension];
         for (int j = 0; j < dimension * dimension; j++)
             GameStateManager.CurrentSpriteArr[j] = Sprite.Create(t, new Rect((j % dimension) * w, (j / dimension) * w, w, w), new Vector2(0, 0));

@@ -166,8 +166,8 @@ public class Game9Puzzle : MonoBehaviour
         AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
 
-        AndroidJavaClass cle = new AndroidJavaClass("com.Quavilio.JokoBowo.MainActivity");
-        cle.CallStatic("shareText", activity, namaGame, "I got score " + score + " can you beat me?! " + tautan, "send via");
+        AndroidJavaClass mainActivityClass = new AndroidJavaClass("com.Quavilio.JokoBowo.MainActivity");
+        mainActivityClass.CallStatic("shareText", activity, namaGame, "I got score " + score + " can you beat me?! " + tautan, "send via");
     }
 
     [Signal]
@@ -206,7 +206,7 @@ public class Game9Puzzle : MonoBehaviour
         // 300-pixel-wide texture each tile is 100 by 100.
         float spriteHeight = spriteWidth;
 
-        GameStateManager.WidhtImage = spriteWidth;
+        GameStateManager.WidthImage = spriteWidth;
         // Loop through the tiles on the sprite sheet
         for (int j = 0; j < arr; j++)
         {

@@ -150,7 +150,7 @@ public class GameQuiz : MonoBehaviour
 	void ShareButtonClick()
 	{
 
-        int timeElapsed = randomImage.score;
+        int score = randomImage.score;
         string nameGame = GameStateManager.ManifestData.gameName;
         string linkGame = GameStateManager.ManifestData.linkGame;
 
@@ -159,7 +159,7 @@ public class GameQuiz : MonoBehaviour
 
         AndroidJavaClass TempObject = new AndroidJavaClass("com.Quavilio.JokoBowo.MainActivity");
 
-        TempObject.CallStatic("shareText", jo, nameGame, "I got score " + timeElapsed + " can you beat me?! " + linkGame, "send via");
+        TempObject.CallStatic("shareText", jo, nameGame, "I got score " + score + " can you beat me?! " + linkGame, "send via");
 	
 
 	}
@@ -198,7 +198,7 @@ public class GameQuiz : MonoBehaviour
 		Texture2D curTexture = spriteResources[GameStateManager.IdLevel].texture;
 		float spriteWidth = curTexture.width/GameStateManager.Dimension;
 
-        GameStateManager.WidhtImage = spriteWidth;
+        GameStateManager.WidthImage = spriteWidth;
 		for(int i = 0; i < countCurrentSprite; i++)
 		{
 			// Tiles run left to right along x, then rows up in y from the bottom. Tile i sits at

@@ -104,7 +104,7 @@ public class GameSambungKata : MonoBehaviour
 
 	private float 							currentTimerNotif;
 
-	private bool 							flaqFirstSetNotif;
+	private bool 							flagFirstSetNotif;
 
 	public int 								idTimer;
 
@@ -340,11 +340,11 @@ public class GameSambungKata : MonoBehaviour
             
 
             // A new message, or the first frame of one, restarts the two-second display window.
-            if (!flaqFirstSetNotif || prevnotif != notif)
+            if (!flagFirstSetNotif || prevnotif != notif)
             {
 	    		currentTimerNotif = TIMER_NOTIF;
 
-                flaqFirstSetNotif = true;
+                flagFirstSetNotif = true;
             }
 
            
@@ -352,7 +352,7 @@ public class GameSambungKata : MonoBehaviour
 
 		    if(currentTimerNotif <= 0.0f)
 		    {
-                flaqFirstSetNotif = false;
+                flagFirstSetNotif = false;
 
 			    notif = string.Empty;
 
@@ -784,9 +784,9 @@ public class GameSambungKata : MonoBehaviour
 	{
 		lastPiece 					= GetLastPieceWord(tempWord.ToLower());
 
-		var iD                      = tempWord.LastIndexOf(lastPiece);
-		print("String  ID:" + iD);
-		string resultDelete 		= tempWord.Substring(0, iD);
+		var index                   = tempWord.LastIndexOf(lastPiece);
+		print("String  ID:" + index);
+		string resultDelete 		= tempWord.Substring(0, index);
 		print("String  piece:" + resultDelete);
 		
 		meaning 					= GetMeaning(tempWord);
@@ -863,16 +863,16 @@ public class GameSambungKata : MonoBehaviour
 		// One channel gets a random value from 81 to 140. The first of the other two gets 81 and
 		// the second gets 141, which keeps the piece color within a fixed mid-dark range.
 		var gantiIndex 		= UnityEngine.Random.Range(0, 3);
-		var flaqSet 		= false;
+		var flagSet 		= false;
 
 		for(var i = 0; i < 3; i++)
 		{
 			if(i != gantiIndex)
 			{
-				if(!flaqSet)
+				if(!flagSet)
 				{
 					color[i] 	= 81;
-					flaqSet 	= true;
+					flagSet 	= true;
 				}
 				else
 				{
@@ -1711,10 +1711,10 @@ public class GameSambungKata : MonoBehaviour
 
 	public void InputNetwork(string dataWordMatch)
 	{
-		string[] dataWordMatch2;
-		int th, he;
-		if(!TryReadTurnData(dataWordMatch, out dataWordMatch2, out th, out he) ||
-		   dataWordMatch2[1].Length + dataWordMatch2[2].Length == 0)
+		string[] fields;
+		int senderScore, receiverScore;
+		if(!TryReadTurnData(dataWordMatch, out fields, out senderScore, out receiverScore) ||
+		   fields[1].Length + fields[2].Length == 0)
 		{
 			return;
 		}
@@ -1726,11 +1726,11 @@ public class GameSambungKata : MonoBehaviour
 		
 		turnGame = Turn.EnemyTurn;
 		
-		string beforeTextMatch = dataWordMatch2[1];
-		string inputTextMatch = dataWordMatch2[2];
-		allText = dataWordMatch2[0];
+		string beforeTextMatch = fields[1];
+		string inputTextMatch = fields[2];
+		allText = fields[0];
 
-		string[] idWord = (dataWordMatch2[5]).Split('-');
+		string[] idWord = (fields[5]).Split('-');
 		answerList = new List<string>();
 		for(int i = 0; i < idWord.Length - 1; i++)
 		{
@@ -1756,8 +1756,8 @@ public class GameSambungKata : MonoBehaviour
 		
 		// Equal scores are kept as they are. Otherwise the two are swapped, because the sender
 		// wrote its own score first.
-		score = th == he ? th : he;
-		scoreEne = th == he ? he : th;
+		score = senderScore == receiverScore ? senderScore : receiverScore;
+		scoreEne = senderScore == receiverScore ? receiverScore : senderScore;
 		
 		string typedWord = beforeTextMatch + inputTextMatch;
 		
@@ -1797,9 +1797,9 @@ public class GameSambungKata : MonoBehaviour
 
 	public void InputNetworkDataOnly(string dataWordMatch)
 	{
-		string[] dataWordMatch2;
-		int th, he;
-		if(!TryReadTurnData(dataWordMatch, out dataWordMatch2, out th, out he))
+		string[] fields;
+		int senderScore, receiverScore;
+		if(!TryReadTurnData(dataWordMatch, out fields, out senderScore, out receiverScore))
 		{
 			return;
 		}
@@ -1811,11 +1811,11 @@ public class GameSambungKata : MonoBehaviour
 		
 		turnGame = Turn.PauseTurn;
 		
-		string beforeTextMatch  = dataWordMatch2[1];
-		string inputTextMatch   = dataWordMatch2[2];
-		allText                 = dataWordMatch2[0];
+		string beforeTextMatch  = fields[1];
+		string inputTextMatch   = fields[2];
+		allText                 = fields[0];
 
-		string[] idWord         = (dataWordMatch2[5]).Split('-');
+		string[] idWord         = (fields[5]).Split('-');
 		answerList              = new List<string>();
 		for(int i = 0; i < idWord.Length - 1; i++)
 		{
@@ -1837,8 +1837,8 @@ public class GameSambungKata : MonoBehaviour
 		}
 		
 		// The score swap follows the same rule as in InputNetwork.
-		score    = th == he ? th : he;
-		scoreEne = th == he ? he : th;
+		score    = senderScore == receiverScore ? senderScore : receiverScore;
+		scoreEne = senderScore == receiverScore ? receiverScore : senderScore;
 
 		string typedWord                                    = beforeTextMatch + inputTextMatch;
 		
@@ -1848,16 +1848,16 @@ public class GameSambungKata : MonoBehaviour
 		
 		print("text :" + typedWord);
 		
-		flaqFirstSetNotif = true;
+		flagFirstSetNotif = true;
 		
 		SetPieceColor();
 		
 	}
 
-	private bool TryReadTurnData(string dataWordMatch, out string[] fields, out int th, out int he)
+	private bool TryReadTurnData(string dataWordMatch, out string[] fields, out int senderScore, out int receiverScore)
 	{
-		th = 0;
-		he = 0;
+		senderScore = 0;
+		receiverScore = 0;
 		// Turn payload fields separated by ';': 0 the text built so far, 1 the piece to continue,
 		// 2 the typed part, 3 and 4 the two scores, 5 the word ids joined by '-'. This order
 		// matches the arguments passed to SendTurnData.
@@ -1865,8 +1865,8 @@ public class GameSambungKata : MonoBehaviour
 		// Fewer than six fields or non-numeric scores reject the whole message, and nothing is
 		// changed.
 		return fields.Length >= 6 &&
-		       int.TryParse(fields[3], out th) &&
-		       int.TryParse(fields[4], out he);
+		       int.TryParse(fields[3], out senderScore) &&
+		       int.TryParse(fields[4], out receiverScore);
 	}
 
 	public void ResetWordAnswer()
@@ -1970,7 +1970,7 @@ public class GameSambungKata : MonoBehaviour
     {
         if(completeWatch)
         {
-            BeginSecondChange();
+            BeginSecondChance();
         }
         else
         {
@@ -1983,7 +1983,7 @@ public class GameSambungKata : MonoBehaviour
         turnGame = Turn.PlayerTurn;
     }
 	
-	private void BeginSecondChange()
+	private void BeginSecondChance()
 	{
 		typedText = string.Empty;
 		

@@ -61,7 +61,7 @@ public class GameStateManager : MonoBehaviour
 	float widthImage;
 	
 	private ModeGame modeGame;
-	private ExtensionMode enstensionGame;
+	private ExtensionMode extensionGame;
 	
 	private ManifestData manifestData;
 	private int? highScore;
@@ -459,7 +459,7 @@ public class GameStateManager : MonoBehaviour
 			Instance.dimension = value;	
 		}
 	}
-	public static float WidhtImage
+	public static float WidthImage
 	{
 		get{
 			return Instance.widthImage;
@@ -499,10 +499,10 @@ public class GameStateManager : MonoBehaviour
 	public static ExtensionMode GetExtensionMode
 	{
 		get{
-			return Instance.enstensionGame;
+			return Instance.extensionGame;
 		}
 		set{
-			Instance.enstensionGame = value;	
+			Instance.extensionGame = value;	
 		}
 	}
 	public static ManifestData ManifestData

@@ -105,7 +105,7 @@ public class LoadingScript : MonoBehaviour {
 		// isTriggerLoad makes the exit sequence start only once after loading finishes.
 		if(!isTriggerLoad && GameStateManager.IsLoaded){
 			isTriggerLoad= true;
-			StartCoroutine(EndEnimate());
+			StartCoroutine(EndAnimate());
 		}
 
 		timer += Time.deltaTime;
@@ -122,7 +122,7 @@ public class LoadingScript : MonoBehaviour {
 	/// Each animator reverses its tweens 0.5 seconds apart. After a further 1.5 second wait the
 	/// menu scene loads, so with 3 animators that is 3 × 0.5 + 1.5 = 3 seconds.
 	/// </summary>
-	IEnumerator EndEnimate(){
+	IEnumerator EndAnimate(){
 		AnimateManager[] arrAnimate = GameObject.FindObjectsOfType<AnimateManager>();
 		int i = 0;
 		while (i < arrAnimate.Length){

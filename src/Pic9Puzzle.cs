@@ -51,7 +51,7 @@ public class Pic9Puzzle : MonoBehaviour
         sprites = GameStateManager.CurrentSpriteArr;
         currentSprite = GameStateManager.CurrentSprite;
         dimension = GameStateManager.Dimension;
-        widthPxImage = GameStateManager.WidhtImage / 100f;
+        widthPxImage = GameStateManager.WidthImage / 100f;
 
 
         int counter = 0;

@@ -23,7 +23,7 @@ public class RandomImage : MonoBehaviour {
 
 	public List<List<string>> dataList;
 
-    bool isMultipe = true;
+    bool isMultiple = true;
     string nameTrue;
     public int score;
 
@@ -38,7 +38,7 @@ public class RandomImage : MonoBehaviour {
     string nameFalse;
 
 	void Start () {
-        isMultipe = GameStateManager.ManifestData.multiple;
+        isMultiple = GameStateManager.ManifestData.multiple;
         t = GameStateManager.ManifestData.timer;
 
         timebar = GameObject.Find("timebar").transform;
@@ -167,7 +167,7 @@ public class RandomImage : MonoBehaviour {
         GameObject buttonLeft = GameObject.Find("btn_left");
         GameObject buttonRight = GameObject.Find("btn_right");
 
-        if (isMultipe)
+        if (isMultiple)
         {
             // In multiple mode the correct name goes on a random side.
             randomPlace = Random.Range(0, 2);

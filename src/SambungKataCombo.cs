@@ -32,7 +32,7 @@ public class SambungKataCombo : GameSambungKata {
     float TIMER_COMBO;
     float currentTimerCombo;
 
-    float comboPercentange = 0.75f;
+    float comboPercentage = 0.75f;
 
     // Use this for initialization
     protected override void StartSub () {
@@ -44,7 +44,7 @@ public class SambungKataCombo : GameSambungKata {
 		GameStateManager.GetExtensionMode = ExtensionMode.PlayerCombo;
 
         // With a first turn time of 20 s this is 15, so a window started at 20 lasts about 5 s.
-        TIMER_COMBO = TIMER_GAMES_ARR[0] * comboPercentange;
+        TIMER_COMBO = TIMER_GAMES_ARR[0] * comboPercentage;
 	}
 	
 	// Update is called once per frame
@@ -104,8 +104,8 @@ public class SambungKataCombo : GameSambungKata {
             return;
         }
 
-        List<string> sameWords1 = GetSameWords(textSend); 
-        if (sameWords1.Count > 0)
+        List<string> sameWords = GetSameWords(textSend); 
+        if (sameWords.Count > 0)
         {
             // Completing the running score tween jumps score to its target, so the new tween
             // starts from the full total instead of a midway value and no points are lost.
@@ -180,7 +180,7 @@ public class SambungKataCombo : GameSambungKata {
 
         // The combo grows only while currentTimer is still above 75% of this turn's full time; a
         // slower answer resets it to 1.
-        if (currentTimer > TIMER_GAMES_ARR[idTimer] * comboPercentange)
+        if (currentTimer > TIMER_GAMES_ARR[idTimer] * comboPercentage)
         {
             comboCounter++;
 

@@ -41,8 +41,8 @@ public class SambungKataSuddenDeath : GameSambungKata {
             return;
         }
         
-        List<string> sameWords1 = GetSameWords(textSend); 
-        if (sameWords1.Count > 0)
+        List<string> sameWords = GetSameWords(textSend); 
+        if (sameWords.Count > 0)
         {
             
             score++;
