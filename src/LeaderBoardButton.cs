@@ -6,8 +6,6 @@ using Utility;
 
 public class LeaderBoardButton : MonoBehaviour {
 
-	static Dictionary<string, int> jv;
-
 	// Use this for initialization
 	void Start () {
 	
