@@ -366,7 +366,7 @@ public class GameSambungKata : MonoBehaviour
 		// never expire here.
 		if(currentTimer <= 0 && turnGame == Turn.PlayerTurn)
 		{
-			notif = "Waktu Habis";
+			notif = SambungKataWord.WORD_KALAH_HABIS;
 
 			SetGameOver();
 		}
@@ -632,7 +632,7 @@ public class GameSambungKata : MonoBehaviour
 		if(typedText == string.Empty)
 		{
 			SoundEffectsHelper.instance.MakeWrongSound();
-			notif 				= "Silakan input jawaban";
+			notif 				= SambungKataWord.WORD_KALAH_NO_ANSWER;
 
 			return;
 		}
@@ -640,7 +640,7 @@ public class GameSambungKata : MonoBehaviour
 		// A repeated word costs a penalty and does not end the turn.
 		if(answerList.Contains(word))
 		{
-			notif                    = "Mengulang Kata " + word;
+			notif                    = SambungKataWord.WORD_KALAH_ULANG + word;
 			GameStateManager.isUlang = true;
 			
 			Penalty();
@@ -691,7 +691,7 @@ public class GameSambungKata : MonoBehaviour
 		else
 		{
 			print("go");
-			notif = "Harus Kata Dasar & Baku";
+			notif = SambungKataWord.WORD_KALAH_BAKU;
 
 			Penalty();
 		}
@@ -1298,7 +1298,7 @@ public class GameSambungKata : MonoBehaviour
 	
 	public void CallWin()
 	{
-		notif 						= "Bung Kata Mati Langkah";
+		notif 						= SambungKataWord.WORD_KALAH_LANGKAH;
 		
 		GameStateManager.IsWin 		= true;
 		// Winning adds half of the real score as a bonus. Integer division rounds down, so 7 gives
@@ -1310,7 +1310,7 @@ public class GameSambungKata : MonoBehaviour
 	
 	public void CallWinOnline()
 	{
-		notif 						= "Musuh Mati Langkah";
+		notif 						= SambungKataWord.WORD_TEMEN_KALAH_LANGKAH;
 		
 		GameStateManager.IsWin 		= true;
 		GameStateManager.BonusScore = (score - hush)/2;	
