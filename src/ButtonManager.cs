@@ -87,10 +87,10 @@ public class ButtonManager : MonoBehaviour {
                         message = "aku mendapatkan total skor " + score + " dalam mode Raja Kombo di game #sambungkata cc: @wordpal_game ";
                         break;
                     case ExtensionMode.PlayerSuddenDeath:
-                        message = "aku berhasil bertahan " + score + " kata dalam mode Sudden Death di game #sambungkata cc: @wordpal_game "; ;
+                        message = "aku berhasil bertahan " + score + " kata dalam mode Sudden Death di game #sambungkata cc: @wordpal_game ";
                         break;
                     case ExtensionMode.PlayerTimer:
-                        message = "aku berhasil menyambung " + score + " kata dalam waktu 60 Detik di game #sambungkata cc: @wordpal_game "; ;
+                        message = "aku berhasil menyambung " + score + " kata dalam waktu 60 Detik di game #sambungkata cc: @wordpal_game ";
                         break;
                     default:
                         message = "aku berhasil mendapatkan " + score + " skor dalam mode Klasik di game #sambungkata cc: @wordpal_game ";

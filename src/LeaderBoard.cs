@@ -428,7 +428,7 @@ public class LeaderBoard : MonoBehaviour {
 	}
 
 	public IEnumerator getWeekly(){
-		string getScoreWeekly = "http://scoreboard.example/score/weekly/" + App_ID +"/TRUE?" + GetRandom();;
+		string getScoreWeekly = "http://scoreboard.example/score/weekly/" + App_ID +"/TRUE?" + GetRandom();
 		WWW request = null;
 		request = new WWW(getScoreWeekly);
 		yield return request;
