@@ -24,7 +24,7 @@ listener.Start();
 Console.WriteLine($"score server on 127.0.0.1:{port}, data {Path.GetFullPath(dataFile)}");
 while (true) {
 	var client = listener.AcceptTcpClient();
-	_ = Task.Run(() => Serve(client));
+	new Thread(() => Serve(client)).Start();
 }
 
 void Serve(TcpClient client) {
